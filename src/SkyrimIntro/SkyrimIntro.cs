@@ -34,11 +34,11 @@ namespace SkyrimIntro
                     Provider = new AssetBundleResourcesProvider("@SkyrimIntro", MainAssetBundle);
                 }
             }
-            using (Stream manifestResourceStream3 = Assembly.GetExecutingAssembly().GetManifestResourceStream("SkyrimIntro.Skyrim.bnk"))
+            using (Stream bankStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("SkyrimIntro.Skyrim.bnk"))
             {
-                byte[] array = new byte[manifestResourceStream3.Length];
-                manifestResourceStream3.Read(array, 0, array.Length);
-                SoundAPI.SoundBanks.Add(array);
+                byte[] bank = new byte[bankStream.Length];
+                bankStream.Read(bank, 0, bank.Length);
+                SoundAPI.SoundBanks.Add(bank);
             }
 
             vid = MainAssetBundle.LoadAsset<GameObject>("Canvas");
