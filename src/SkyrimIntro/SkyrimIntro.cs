@@ -42,7 +42,7 @@ namespace SkyrimIntro
             }
 
             vid = MainAssetBundle.LoadAsset<GameObject>("Canvas");
-            lmao();
+            ShowIntroOnDeath();
             Run.onRunDestroyGlobal += StopIt;
             IL.RoR2.MusicController.LateUpdate += il =>
             {
@@ -67,7 +67,7 @@ namespace SkyrimIntro
             isPlaying = false;
         }
 
-        private void lmao()
+        private void ShowIntroOnDeath()
         {
             On.RoR2.CharacterMaster.OnBodyDeath += (orig, self, body) =>
             {
