@@ -48,7 +48,7 @@ namespace SkyrimIntro
             {
                 ILCursor c = new ILCursor(il);
                 c.GotoNext(
-                    i => i.MatchStloc(out int num)
+                    i => i.MatchStloc(out _)
                 );
                 c.EmitDelegate<Func<bool, bool>>(b =>
                 {
